@@ -16,6 +16,9 @@ public class Introduction : MonoBehaviour {
         if (clearPlayerPrefs){
 			PlayerPrefs.DeleteAll();
 		}
+		// The first parking and racing levels are always open.
+		PlayerPrefs.SetInt("Unlocked1", 1);
+		PlayerPrefs.SetInt("Unlocked31", 1);
 		// Marks levels 1 to 40 unlocked with 3 stars each, 40 × 3 = 120 total stars.
 		if (unlockedBuild){
 			for (int i=1;i<41;i++){
