@@ -6,6 +6,10 @@ using System.Collections;
 /// </summary>
 public class ChapterSelection : MonoBehaviour {
 
+	void Start () {
+		GameData.currentScreen = "Chapters Screen";
+	}
+
 	public void Parking () {
 		GameData.mode = 0;
 		Application.LoadLevel ("Parking Levels");
