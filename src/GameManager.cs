@@ -65,6 +65,7 @@ public class GameManager : MonoBehaviour {
 		if(!GameData.levelEnd)
 		{
 			GameData.reasonToLose = "Lost Race";
+			GameData.levelEnd = true;
 			Application.LoadLevelAdditive("Level End");
 		}
 	}

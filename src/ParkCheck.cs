@@ -27,6 +27,8 @@ public class ParkCheck : MonoBehaviour {
 				StopCoroutine("CheckVelo");
 				if (!GameData.levelEnd) StartCoroutine(CheckVelo (r));
 			}
+		} else if (c.gameObject.tag == "Rival") {
+			GameManager.AIParked ();
 		}
 	}
 
