@@ -13,6 +13,11 @@ public class Introduction : MonoBehaviour {
 
         MoPubAndroid.hideBanner(true);
 
+        if (!GameData.initialized){
+            FlurryHelper.StartSession("YOUR_FLURRY_API_KEY");
+            GameData.initialized = true;
+        }
+
         if (clearPlayerPrefs){
 			PlayerPrefs.DeleteAll();
 		}

@@ -75,6 +75,11 @@ public class PNS : MonoBehaviour {
 		yield return w;
 	}
 
+	public void BadgeClicked () {
+		GameData.isBadgeClicked = true;
+		badgeObject.SetActive (false);
+	}
+
 	void showBadge (int badge) {
 				// Once the badge has been clicked it stays hidden, whatever count later
 				// notifications carry.
