@@ -41,6 +41,11 @@ public static class Program
 		return g;
 	}
 
+	/// <summary>The driven car: the one the camera follows.</summary>
+	static GameObject Car () {
+		return Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponentInParent<Rigidbody> ().gameObject;
+	}
+
 	static void Wait (float seconds) {
 		for (float t = 0; t < seconds; t += frame) Application.Frame (frame);
 	}
@@ -71,10 +76,15 @@ public static class Program
 			Wait (float.Parse (arg));
 			return;
 		case "park":
-			// The driven car, the one the camera follows, stops inside the spot's four corners.
-			GameObject car = Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponentInParent<Rigidbody> ().gameObject;
-			car.GetComponent<Rigidbody> ().velocity = new Vector3 ();
-			for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", car.GetComponent<Collider> ());
+			// The driven car stops inside the spot's four corners.
+			Car ().GetComponent<Rigidbody> ().velocity = new Vector3 ();
+			for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", Car ().GetComponent<Collider> ());
+			break;
+		case "hit":
+			Car ().SendMessage ("OnCollisionEnter", new Collision { gameObject = Find (arg == "" ? "Barrier" : arg) });
+			break;
+		case "rival":
+			for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", Find ("Rival").GetComponent<Collider> ());
 			break;
 		case "back":
 			Input.Release (KeyCode.Escape);
@@ -106,6 +116,7 @@ public static class Program
 			string shown = g.GetComponent<Text> () ? ": " + g.GetComponent<Text> ().text : "";
 			if (g.GetComponent<Image> () && g.GetComponent<Image> ().sprite) shown += " (" + g.GetComponent<Image> ().sprite.name + ")";
 			if (g.GetComponent<Button> () && !g.GetComponent<Button> ().interactable) shown += " (locked)";
+			if (g.GetComponent<RectTransform> ()) shown += " at " + g.GetComponent<RectTransform> ().anchoredPosition.x + ", " + g.GetComponent<RectTransform> ().anchoredPosition.y;
 			if (!g.GetComponent<Text> () && !g.GetComponent<Image> () && !g.GetComponent<RawImage> ()) continue;
 			int depth = 0;
 			for (Transform t = g.transform.parent; t != null; t = t.parent) depth++;

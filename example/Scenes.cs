@@ -52,6 +52,7 @@ public static class Scenes
 		else if (scene == "Loading") Label ("Loading", "").AddComponent<LoadingTips> ().levelNumber = Label ("Level Number", "").GetComponent<Text> ();
 		else if (scene == "Level End") LevelEnd ();
 		else if (scene == "Pause") Pause ();
+		else if (scene == "Settings") Settings ();
 	}
 
 	static void Title () {
@@ -72,6 +73,8 @@ public static class Scenes
 		PNS pns = Make ("PNS").AddComponent<PNS> ();
 		pns.badgeObject = Picture ("Badge", null, false);
 		pns.badgeID = Label ("Badge Number", "", pns.badgeObject).GetComponent<Text> ();
+		taps[pns.badgeObject] = pns.BadgeClicked;
+		Make ("Back Key").AddComponent<BackKey> ();
 		Make ("StartApp").AddComponent<StartAppBackPlugin> ();
 		Make ("Preload").AddComponent<PreloadManager> ();
 	}
@@ -130,6 +133,7 @@ public static class Scenes
 		car.AddComponent<Drivetrain> ();
 		car.AddComponent<AerodynamicResistance> ();
 		car.AddComponent<MobileCarController> ();
+		car.AddComponent<CarDamage> ();
 		GameObject duck = Make ("Camera Duck", car);
 		duck.AddComponent<Collider> ();
 		duck.AddComponent<CameraDuck> ();
@@ -172,6 +176,8 @@ public static class Scenes
 		Label ("Timer Text", "", hudObject);
 		Tap ("Pause", hud.Pause, hudObject);
 		Tap ("Camera", () => hud.ToggleCam (), hudObject);
+		Make ("Ground").tag = "Ground";
+		Make ("Barrier");
 		GameObject cameraObject = Make ("Main Camera");
 		CarCameras cam = cameraObject.AddComponent<CarCameras> ();
 		cameraObject.AddComponent<GrayscaleEffect> ();
@@ -183,7 +189,11 @@ public static class Scenes
 		cam.target = car.transform;
 		if (car.name == "Forklift") Tap ("Lift", hud.ToggleForklift, hudObject);
 		Spot ("Parking Spot", true);
-		if (level > 30) Make ("Rival").AddComponent<Collider> ();
+		if (level > 30) {
+			GameObject rival = Make ("Rival");
+			rival.tag = "Rival";
+			rival.AddComponent<Collider> ();
+		}
 	}
 
 	static void TimeTrial (TimeTrialManager trial, CarCameras cam) {
@@ -229,5 +239,15 @@ public static class Scenes
 		Tap ("Home", pause.Home, ui);
 		Tap ("Restart", pause.Restart, ui);
 		Tap ("Settings", pause.Settings, ui);
+	}
+
+	static void Settings () {
+		GameObject ui = Make ("Settings UI");
+		SettingsMenu menu = ui.AddComponent<SettingsMenu> ();
+		Tap ("Sound On", () => menu.Sound (true), ui);
+		Tap ("Sound Off", () => menu.Sound (false), ui);
+		Tap ("Left-Hand Drive On", () => menu.LeftHandDrive (true), ui);
+		Tap ("Left-Hand Drive Off", () => menu.LeftHandDrive (false), ui);
+		Tap ("Done", menu.Close, ui);
 	}
 }

@@ -1,5 +1,7 @@
 using GoogleMobileAds.Api;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -104,5 +106,47 @@ public class RuleTests
 		Assert.True (trial.cars[1].GetComponentInChildren<CameraDuck> ().enabled);
 		Assert.False (trial.cars[0].GetComponentInChildren<CameraDuck> ().enabled);
 		Assert.Equal ("1  /  10", trial.showSpotNo.text);
+	}
+
+	[Fact]
+	public void TheLoadingScreenShowsTheLevelAndChangesItsTip () {
+		GameData.currentLevel = "35";
+		Load ("Loading");
+		Text tip = GameObject.Find ("Loading").GetComponent<Text> ();
+		Assert.Equal ("Level   05", GameObject.Find ("Level Number").GetComponent<Text> ().text);
+		string first = tip.text;
+		Wait (0.7f);
+		Assert.NotEqual (first, tip.text);
+	}
+
+	[Fact]
+	public void OnlyTheRivalReachingTheSpotLosesTheRace () {
+		GameData.mode = 1;
+		GameData.levelEnd = false;
+		Load ("31");
+		GameObject.Find ("Corner 1").SendMessage ("OnTriggerEnter", GameObject.Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponent<Collider> ());
+		Wait (0.5f);
+		Assert.False (GameData.levelEnd);
+		for (int i = 1; i <= 4; i++) GameObject.Find ("Corner " + i).SendMessage ("OnTriggerEnter", GameObject.Find ("Rival").GetComponent<Collider> ());
+		Assert.Equal ("Lost Race", GameData.reasonToLose);
+		Wait (0.5f);
+		Assert.Equal (1, Scenes.made.Count (g => g && g.name == "Level End UI"));
+	}
+
+	[Fact]
+	public void TheAirportIsKeptAndPoliceLightsFlash () {
+		GameData.requestURL = "file:///no-promo.json";
+		Load ("title");
+		Load ("3");
+		Assert.NotNull (GameObject.Find ("Airport1(Clone)"));
+		Light light = GameObject.Find ("Police Light").GetComponent<Light> ();
+		Wait (4);
+		float lowest = light.intensity, highest = light.intensity;
+		for (int i = 0; i < 30; i++) {
+			Application.Frame (0.1f);
+			lowest = System.Math.Min (lowest, light.intensity);
+			highest = System.Math.Max (highest, light.intensity);
+		}
+		Assert.True (lowest <= 0.5f && highest >= 6, lowest + " to " + highest);
 	}
 }
