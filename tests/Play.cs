@@ -38,6 +38,10 @@ static class Example
 		}
 	}
 
+	public static string[] Then (string[] start, params string[] commands) {
+		return start.Concat (commands).ToArray ();
+	}
+
 	/// <summary>What the last "screen" command printed.</summary>
 	public static string LastScreen (string output) {
 		return output.Substring (output.LastIndexOf ("> screen"));
@@ -46,13 +50,9 @@ static class Example
 
 public class PlayTests
 {
-	static string[] Then (string[] start, params string[] commands) {
-		return start.Concat (commands).ToArray ();
-	}
-
 	[Fact]
 	public void LevelOneParkedIsWonWithItsStars () {
-		string output = Example.Play (Then (Example.LevelOne, "park", "wait 6", "screen", "tap Home", "wait 1", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "park", "wait 6", "screen", "tap Home", "wait 1", "screen"));
 		Assert.Contains ("[scene] 1", output);
 		string end = output.Substring (output.IndexOf ("[scene] Level End"));
 		Assert.Contains ("Star 3 (gold)", end);
@@ -62,7 +62,7 @@ public class PlayTests
 
 	[Fact]
 	public void EveryThirdLevelEndShowsAnInterstitial () {
-		string output = Example.Play (Then (Example.LevelOne, "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2"));
 		string[] ends = output.Split ("[scene] Level End");
 		Assert.Equal (4, ends.Length);
 		Assert.DoesNotContain ("[interstitial]", ends[1] + ends[2]);
@@ -81,10 +81,15 @@ public class PlayTests
 
 	[Fact]
 	public void PedalsAndWheelGiveTheCarItsInputs () {
-		string output = Example.Play (Then (Example.LevelOne, "hold Accel", "steer 0.5", "hold Handbrake", "screen", "let Accel", "let Handbrake", "let SteeringWheel", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "hold Accel", "steer 0.5", "hold Handbrake", "screen", "let Accel", "let Handbrake", "let SteeringWheel", "screen",
+			"wait 1", "tap Camera", "screen", "tap Lift", "wait 3", "tap Lift", "wait 3", "tap Camera", "screen"));
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("car Forklift: throttle 1, brake 0, steering 0.5, handbrake 1, drag 0.3", screens[1]);
 		Assert.Contains ("car Forklift: throttle 0, brake 0, steering 0, handbrake 0, drag 1200", screens[2]);
+		Assert.Contains ("camera: FixedTo on Fork, height 0.7", screens[3]);
+		Assert.Contains ("[animate] Fork: ForkliftUp", screens[3].Split ("> tap Lift")[1]);
+		Assert.Contains ("[animate] Fork: ForkliftDown", screens[3].Split ("> tap Lift")[2]);
+		Assert.Contains ("camera: SmoothLookAt on Forklift", screens[4]);
 	}
 
 	[Fact]
@@ -117,10 +122,6 @@ public class PlayTests
 
 public class ScreenTests
 {
-	static string[] Then (string[] start, params string[] commands) {
-		return start.Concat (commands).ToArray ();
-	}
-
 	[Fact]
 	public void TheTitle () {
 		string folder = Directory.CreateTempSubdirectory ().FullName;
@@ -142,20 +143,21 @@ public class ScreenTests
 
 	[Fact]
 	public void LevelListPanelsAndTheWelcomeOnce () {
-		string output = Example.Play ("tap Start", "wait 1", "tap Parking", "wait 1", "tap Continue", "wait 1", "tap Next", "tap Next", "screen", "tap Prev", "screen", "tap Settings", "wait 1", "tap Back", "wait 1", "tap Parking", "wait 1", "screen");
+		string output = Example.Play ("tap Start", "wait 1", "tap Parking", "wait 1", "tap Continue", "wait 1", "tap Next", "tap Next", "screen", "tap Prev", "screen", "tap Settings", "wait 1", "tap Sound Off", "tap Done", "tap Back", "wait 1", "tap Parking", "wait 1", "screen");
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("Panel 3\n  [21] (locked)\n", screens[1]);
 		Assert.DoesNotContain ("[Next]", screens[1]);
 		Assert.Contains ("[Next]\n", screens[2]);
 		Assert.Contains ("Panel 2\n", screens[2]);
 		Assert.Contains ("[scene] Settings", screens[2]);
+		Assert.Contains ("[volume] 0", screens[2]);
 		Assert.DoesNotContain ("Welcome", screens[3]);
 		Assert.Contains ("Panel 1\n", screens[3]);
 	}
 
 	[Fact]
 	public void ThreeHitsLoseTheLevelAndTheNextStaysLocked () {
-		string output = Example.Play (Then (Example.LevelOne, "hit Ground", "screen", "hit", "screen", "hit", "hit", "wait 2", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "hit Ground", "screen", "hit", "screen", "hit", "hit", "wait 2", "screen"));
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("Health 3/3", screens[1]);
 		Assert.Contains ("Health 2/3", screens[2]);
@@ -165,14 +167,14 @@ public class ScreenTests
 
 	[Fact]
 	public void TimeUpLosesTheLevel () {
-		string output = Example.Play (Then (Example.LevelOne, "wait 30", "screen", "wait 65"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "wait 30", "screen", "wait 65"));
 		Assert.Contains ("Timer Text: 00:5", output.Split ("> screen")[1]);
 		Assert.Contains ("[analytics] Parking - Lose 1 {Reason: Time Up}", output);
 	}
 
 	[Fact]
 	public void PauseGreysAndRestarts () {
-		string output = Example.Play (Then (Example.LevelOne, "tap Pause", "wait 1", "screen", "wait 2", "screen", "tap Restart", "wait 3", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "tap Pause", "wait 1", "screen", "wait 2", "screen", "tap Restart", "wait 3", "screen"));
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("grey 1", screens[1]);
 		Assert.Contains (screens[1].Split ("Timer Text: ")[1].Substring (0, 5), screens[2]);
@@ -182,7 +184,7 @@ public class ScreenTests
 
 	[Fact]
 	public void LeftHandDriveAndSoundFromThePause () {
-		string output = Example.Play (Then (Example.LevelOne, "tap Pause", "wait 1", "tap Settings", "wait 1", "tap Left-Hand Drive On", "tap Sound Off", "tap Done", "wait 1", "tap Resume", "wait 1", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "tap Pause", "wait 1", "tap Settings", "wait 1", "tap Left-Hand Drive On", "tap Sound Off", "tap Done", "wait 1", "tap Resume", "wait 1", "screen"));
 		string screen = Example.LastScreen (output);
 		Assert.Contains ("SteeringWheel at -670, 120", screen);
 		Assert.Contains ("Accel at 720, 110", screen);
@@ -192,7 +194,7 @@ public class ScreenTests
 
 	[Fact]
 	public void TheBackKey () {
-		string output = Example.Play (Then (Example.LevelOne, "back", "wait 1", "screen", "tap Resume", "wait 1", "park", "wait 3", "back", "wait 1", "screen", "back", "wait 1", "back", "wait 1", "answer Not yet!", "screen", "back", "answer Yes", "screen"));
+		string output = Example.Play (Example.Then (Example.LevelOne, "back", "wait 1", "screen", "tap Resume", "wait 1", "park", "wait 3", "back", "wait 1", "screen", "back", "wait 1", "back", "wait 1", "answer Not yet!", "screen", "back", "answer Yes", "screen"));
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("[Resume]", screens[1]);
 		Assert.Contains ("-- Parking Levels", screens[2]);

@@ -106,6 +106,13 @@ public class RuleTests
 		Assert.True (trial.cars[1].GetComponentInChildren<CameraDuck> ().enabled);
 		Assert.False (trial.cars[0].GetComponentInChildren<CameraDuck> ().enabled);
 		Assert.Equal ("1  /  10", trial.showSpotNo.text);
+		for (int spot = 1; spot < 10; spot++) {
+			GameObject.Find ("Game Manager").GetComponent<GameManager> ().Parked ();
+			Wait (1.2f);
+		}
+		Assert.True (GameData.levelWon);
+		Assert.Equal (3, ScoreManager.currentScore);
+		Assert.NotNull (GameObject.Find ("Level End UI"));
 	}
 
 	[Fact]
