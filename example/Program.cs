@@ -15,7 +15,7 @@ public static class Program
 	const float frame = 1f / 30;
 
 	public static void Main () {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		// A setting, not a code change, points the promo's init request elsewhere, such as a file:// URL.
 		string requestURL = Environment.GetEnvironmentVariable ("GAME_REQUEST_URL");
 		if (!string.IsNullOrEmpty (requestURL)) GameData.requestURL = requestURL;
@@ -27,8 +27,9 @@ public static class Program
 		while (!Application.quit && (line = Console.ReadLine ()) != null) {
 			if (line.Trim () == "") continue;
 			Console.WriteLine ("> " + line.Trim ());
+			string[] words = line.Trim ().Split (new[] { ' ' }, 2);
 			try {
-				Command (line.Trim ().Split (new[] { ' ' }, 2)[0], line.Trim ().Contains (' ') ? line.Trim ().Split (new[] { ' ' }, 2)[1] : "");
+				Command (words[0], words.Length > 1 ? words[1] : "");
 			} catch (Exception e) {
 				Console.WriteLine ("[example] " + e.Message);
 			}
