@@ -47,6 +47,11 @@ public static class Program
 		return Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponentInParent<Rigidbody> ().gameObject;
 	}
 
+	/// <summary>The vehicle enters the spot's four corners.</summary>
+	static void EnterSpot (GameObject vehicle) {
+		for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", vehicle.GetComponent<Collider> ());
+	}
+
 	static void Wait (float seconds) {
 		for (float t = 0; t < seconds; t += frame) Application.Frame (frame);
 	}
@@ -79,13 +84,13 @@ public static class Program
 		case "park":
 			// The driven car stops inside the spot's four corners.
 			Car ().GetComponent<Rigidbody> ().velocity = new Vector3 ();
-			for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", Car ().GetComponent<Collider> ());
+			EnterSpot (Car ());
 			break;
 		case "hit":
 			Car ().SendMessage ("OnCollisionEnter", new Collision { gameObject = Find (arg == "" ? "Barrier" : arg) });
 			break;
 		case "rival":
-			for (int i = 1; i <= 4; i++) Find ("Corner " + i).SendMessage ("OnTriggerEnter", Find ("Rival").GetComponent<Collider> ());
+			EnterSpot (Find ("Rival"));
 			break;
 		case "back":
 			Input.Release (KeyCode.Escape);
