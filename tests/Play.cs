@@ -61,6 +61,16 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void TheLoadingScreenShowsBeforeTheLevelFromItsList () {
+		string output = Example.Play ("tap Start", "wait 1", "tap Parking", "wait 1", "tap 1", "screen");
+		string loading = Example.LastScreen (output);
+		Assert.Matches ("\nLoading: \\S", loading);
+		Assert.Contains ("\nLevel Number: Level   01\n", loading);
+		Assert.DoesNotContain ("[scene] 1\n", output.Substring (0, output.IndexOf ("> screen")));
+		Assert.Contains ("[scene] 1\n", loading);
+	}
+
+	[Fact]
 	public void EveryThirdLevelEndShowsAnInterstitial () {
 		string output = Example.Play (Example.Then (Example.LevelOne, "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2", "tap Restart", "wait 2", "park", "wait 2"));
 		string[] ends = output.Split ("[scene] Level End");
@@ -108,12 +118,13 @@ public class PlayTests
 	public void StarsOpenRacingAndThenTheTimeTrial () {
 		List<string> commands = Example.LevelOne.ToList ();
 		for (int level = 1; level <= 14; level++) commands.AddRange (new[] { "park", "wait 6", "tap Next", "wait 2" });
-		commands.AddRange (new[] { "tap Pause", "wait 1", "tap Home", "wait 1", "tap Back", "wait 1", "tap Racing", "wait 1", "tap 1", "wait 2", "rival", "wait 2", "tap Home", "wait 1", "tap Back", "wait 1", "tap Time Trial", "wait 2" });
+		commands.AddRange (new[] { "tap Pause", "wait 1", "tap Home", "wait 1", "tap Back", "wait 1", "tap Racing", "wait 1", "tap 1", "screen", "wait 2", "rival", "wait 2", "tap Home", "wait 1", "tap Back", "wait 1", "tap Time Trial", "wait 2" });
 		string output = Example.Play (commands.ToArray ());
 		Assert.Contains ("[analytics] Parking - Win 14 {Stars Scored: 3}", output);
 		// The review prompt comes from the tenth finish: the tenth to the fifteenth here.
 		Assert.Equal (7, output.Split ("[review]").Length);
 		string racing = output.Substring (output.IndexOf ("> tap Racing"));
+		Assert.Contains ("Level Number: Level   01\n", racing);
 		Assert.Contains ("[scene] 31", racing);
 		Assert.Contains ("[analytics] Racing - Lose 1 {Reason: Lost Race}", racing);
 		Assert.Contains ("[scene] 41", racing.Substring (racing.IndexOf ("> tap Time Trial")));

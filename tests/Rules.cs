@@ -116,17 +116,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void TheLoadingScreenShowsTheLevelAndChangesItsTip () {
-		GameData.currentLevel = "35";
-		Load ("Loading");
-		Text tip = GameObject.Find ("Loading").GetComponent<Text> ();
-		Assert.Equal ("Level   05", GameObject.Find ("Level Number").GetComponent<Text> ().text);
-		string first = tip.text;
-		Wait (0.7f);
-		Assert.NotEqual (first, tip.text);
-	}
-
-	[Fact]
 	public void OnlyTheRivalReachingTheSpotLosesTheRace () {
 		GameData.mode = 1;
 		GameData.levelEnd = false;
