@@ -120,12 +120,17 @@ public class RuleTests
 		GameData.mode = 1;
 		GameData.levelEnd = false;
 		Load ("31");
-		GameObject.Find ("Corner 1").SendMessage ("OnTriggerEnter", GameObject.Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponent<Collider> ());
+		Collider car = GameObject.Find ("Main Camera").GetComponent<CarCameras> ().target.GetComponent<Collider> ();
+		GameObject.Find ("Corner 1").SendMessage ("OnTriggerEnter", car);
 		Wait (0.5f);
 		Assert.False (GameData.levelEnd);
 		for (int i = 1; i <= 4; i++) GameObject.Find ("Corner " + i).SendMessage ("OnTriggerEnter", GameObject.Find ("Rival").GetComponent<Collider> ());
 		Assert.Equal ("Lost Race", GameData.reasonToLose);
 		Wait (0.5f);
+		// The player parking after the rival neither wins nor ends the level again.
+		for (int i = 1; i <= 4; i++) GameObject.Find ("Corner " + i).SendMessage ("OnTriggerEnter", car);
+		Wait (0.5f);
+		Assert.False (GameData.levelWon);
 		Assert.Equal (1, Scenes.made.Count (g => g && g.name == "Level End UI"));
 	}
 
