@@ -183,8 +183,8 @@ public class HUD : MonoBehaviour {
 		if(milliseconds < 0)milliseconds = 1f + milliseconds;
 		
 		// Substring(1) drops the leading dot from a value such as ".45"; a zero value formats as
-		// ".00" and shows "00".
-		timeText.text = shortTime + milliseconds.ToString("#.00").Substring(1);
+		// ".00" and shows "00", and a value that would round to 1.00 shows "99".
+		timeText.text = shortTime + Mathf.Clamp(milliseconds, 0f, .99f).ToString("#.00").Substring(1);
 	}
 	
 	public void ToggleForklift(){

@@ -130,7 +130,7 @@ public class LevelEnd : MonoBehaviour {
 					"Vroom Vroom!",
 					"Airport Newbie!",
 					"Airport Captain!",
-					"Airport Marshal!",
+					"Airport Top Gun!",
 					"Real Speedster!",
 					"Wheels on Fire!",
 					"Starry Days!",
