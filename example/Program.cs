@@ -102,6 +102,9 @@ public static class Program
 		case "online":
 			Application.internetReachability = verb == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 			break;
+		case "focus":
+			foreach (GameObject g in Scenes.made.Where (g => g.activeInHierarchy).ToList ()) g.SendMessage ("OnApplicationFocus", arg == "on");
+			break;
 		case "notify":
 			string[] parts = arg.Split (' ');
 			GoogleCloudMessagingManager.NotificationReceived (new Dictionary<string, object> { { "badge", parts[0] }, { "open_url", parts.Length > 1 ? parts[1] : "" } });

@@ -11,8 +11,14 @@ public class GooglePlayManager : MonoBehaviour {
 
     public GameObject SignInBtn;
 
+    // The title can load again with a new Managers object; the old one, whose sign-in button went
+    // with the old title, goes, and the new one makes the banner again.
+    private static GooglePlayManager kept;
+
     void Awake()
     {
+        if (kept) Destroy(kept.gameObject);
+        kept = this;
         PlayGameServices.setWelcomeBackToastSettings(GPGToastPlacement.BOTTOM, 0);
         DontDestroyOnLoad(gameObject);
     }
@@ -22,6 +28,7 @@ public class GooglePlayManager : MonoBehaviour {
         // A "TAB" device type picks the second ad unit id.
         string adID = GameData.admobId[AndroidDeviceCheck.androidDevType().Contains("TAB") ? 1 : 0];
 
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(adID, AdSize.SmartBanner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);

@@ -17,8 +17,8 @@ public class PNS : MonoBehaviour {
 	
 	void Start ()
 	{
-		// Handlers are attached here and again on every focus loss, so they can be added more than
-		// once and a notification may be handled several times.
+		// Handlers are attached here and again on every focus loss, each time in place of this
+		// object's earlier ones, and go when it is destroyed with the title.
 		GoogleCloudMessagingManager.notificationReceivedEvent += onNotificationReceived;
 		GoogleCloudMessagingManager.registrationSucceededEvent += onRegistrationReceived;
 		GoogleCloudMessaging.checkForNotifications();
@@ -27,10 +27,17 @@ public class PNS : MonoBehaviour {
 	
 	void OnApplicationFocus( bool focus ) {
 		if( !focus ) {
+			GoogleCloudMessagingManager.notificationReceivedEvent -= onNotificationReceived;
+			GoogleCloudMessagingManager.registrationSucceededEvent -= onRegistrationReceived;
 			GoogleCloudMessagingManager.notificationReceivedEvent += onNotificationReceived;
 			GoogleCloudMessagingManager.registrationSucceededEvent += onRegistrationReceived;
 			GoogleCloudMessaging.checkForNotifications();
 		}
+	}
+
+	void OnDestroy () {
+		GoogleCloudMessagingManager.notificationReceivedEvent -= onNotificationReceived;
+		GoogleCloudMessagingManager.registrationSucceededEvent -= onRegistrationReceived;
 	}
 	
 	void onNotificationReceived( Dictionary<string,object> jsonDict ) {

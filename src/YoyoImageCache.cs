@@ -21,15 +21,17 @@ public static string clickURL;
 		// On a request error nothing is set and the banner stays hidden.
 		if (req.error == null) {
 			Hashtable reqData = MiniJSON.jsonDecode(req.text) as Hashtable;
-			Hashtable result = reqData["result"] as Hashtable;
-			Hashtable promo = result["ingame_promo"] as Hashtable;
+			Hashtable result = reqData == null ? null : reqData["result"] as Hashtable;
+			Hashtable promo = result == null ? null : result["ingame_promo"] as Hashtable;
 			if (result != null && result["interstitial_freq "] != null){
 				int.TryParse(result["interstitial_freq "].ToString().Trim(), out GameData.InterstitFreq);
 			}
+			// Without a promo the banner stays hidden.
+			if (promo == null) yield break;
 			wwwUrl = new WWW(promo["image_url"].ToString());
 			yield return wwwUrl;
-			// The flag turns true only after the image download has been awaited.
-			bUrlLoad = true;
+			// The flag turns true only after the image download has been awaited, and only if it worked.
+			bUrlLoad = wwwUrl.error == null;
 			clickURL = promo["click_url"].ToString();
 			GameData.YoyoName = promo["campaign"].ToString();
 		}

@@ -35,5 +35,9 @@ namespace GoogleMobileAds.Api
 			if (shown) Console.WriteLine ("[banner] hidden");
 			shown = false;
 		}
+
+		public void Destroy () {
+			Console.WriteLine ("[banner] destroyed");
+		}
 	}
 }

@@ -139,7 +139,8 @@ public class ScreenTests
 		File.WriteAllText (Path.Combine (folder, "promo.png"), "image");
 		File.WriteAllText (Path.Combine (folder, "init.json"), "{\"result\": {\"ingame_promo\": {\"image_url\": \"file://" + folder + "/promo.png\", \"click_url\": \"http://promo.example/click\", \"campaign\": \"Spring\"}}}");
 		string output = Example.PlayWith ("file://" + folder + "/init.json", "http://127.0.0.1:9",
-			"screen", "tap Promo", "tap Sign In", "screen", "offline", "tap More Games", "online", "tap More Games", "tap Start", "wait 1");
+			"screen", "tap Promo", "tap Sign In", "screen", "offline", "tap More Games", "online", "tap More Games", "tap Start", "wait 1",
+			"tap Back", "wait 1", "notify 3 http://news.example/a", "screen");
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("[mopub banner] hidden", screens[0]);
 		Assert.Contains ("[analytics] session", screens[0]);
@@ -150,6 +151,12 @@ public class ScreenTests
 		Assert.Contains ("[alert] Network Unavailable", screens[2]);
 		Assert.Single (output.Split ("[open] http://www.ralnovan.com").Skip (1));
 		Assert.Contains ("[scene] Chapters", output);
+		// Back on the title, the old managers and the old badge's handlers are gone with the old title.
+		Assert.Contains ("[banner] destroyed", output);
+		Assert.DoesNotContain ("[exception]", output);
+		Assert.Contains ("[Badge]\n  Badge Number: 3\n", screens[3]);
+		File.WriteAllText (Path.Combine (folder, "missing.json"), "{\"result\": {\"ingame_promo\": {\"image_url\": \"file://" + folder + "/missing.png\", \"click_url\": \"http://promo.example/click\", \"campaign\": \"Spring\"}}}");
+		Assert.DoesNotContain ("[Promo]", Example.PlayWith ("file://" + folder + "/missing.json", "http://127.0.0.1:9", "screen"));
 	}
 
 	[Fact]
@@ -228,12 +235,14 @@ public class ScreenTests
 			}
 		});
 		string output = Example.PlayWith ("file:///no-promo.json", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port,
-			"notify 3 http://news.example/a", "screen", "tap Badge", "notify 5 http://news.example/b", "screen");
+			"focus off", "focus on", "focus off", "notify 3 http://news.example/a", "screen", "tap Badge", "notify 5 http://news.example/b", "screen");
 		server.Stop ();
 		Assert.StartsWith ("POST http://androidpns.example/android_devices/add?registration_id=", request.Result);
 		string[] screens = output.Split ("> screen");
 		Assert.Contains ("[Badge]\n  Badge Number: 3\n", screens[1]);
 		Assert.DoesNotContain ("Badge", screens[2]);
 		Assert.Single (output.Split ("[open]").Skip (1));
+		// Each focus loss attaches the handlers in place of the earlier ones, so each notification is handled once.
+		Assert.DoesNotContain ("[example]", output);
 	}
 }
