@@ -137,7 +137,9 @@ public class ScreenTests
 	public void TheTitle () {
 		string folder = Directory.CreateTempSubdirectory ().FullName;
 		File.WriteAllText (Path.Combine (folder, "promo.png"), "image");
-		File.WriteAllText (Path.Combine (folder, "init.json"), "{\"result\": {\"ingame_promo\": {\"image_url\": \"file://" + folder + "/promo.png\", \"click_url\": \"http://promo.example/click\", \"campaign\": \"Spring\"}}}");
+		// The init reply names the promo's image file.
+		Func<string, string> init = image => "{\"result\": {\"ingame_promo\": {\"image_url\": \"file://" + folder + "/" + image + "\", \"click_url\": \"http://promo.example/click\", \"campaign\": \"Spring\"}}}";
+		File.WriteAllText (Path.Combine (folder, "init.json"), init ("promo.png"));
 		string output = Example.PlayWith ("file://" + folder + "/init.json", "http://127.0.0.1:9",
 			"screen", "tap Promo", "tap Sign In", "screen", "offline", "tap More Games", "online", "tap More Games", "tap Start", "wait 1",
 			"tap Back", "wait 1", "notify 3 http://news.example/a", "screen");
@@ -155,7 +157,7 @@ public class ScreenTests
 		Assert.Contains ("[banner] destroyed", output);
 		Assert.DoesNotContain ("[exception]", output);
 		Assert.Contains ("[Badge]\n  Badge Number: 3\n", screens[3]);
-		File.WriteAllText (Path.Combine (folder, "missing.json"), "{\"result\": {\"ingame_promo\": {\"image_url\": \"file://" + folder + "/missing.png\", \"click_url\": \"http://promo.example/click\", \"campaign\": \"Spring\"}}}");
+		File.WriteAllText (Path.Combine (folder, "missing.json"), init ("missing.png"));
 		Assert.DoesNotContain ("[Promo]", Example.PlayWith ("file://" + folder + "/missing.json", "http://127.0.0.1:9", "screen"));
 	}
 
