@@ -215,9 +215,9 @@ public class HUD : MonoBehaviour {
 			
 			yield return new WaitForSeconds(0.5f);
 			if(forkliftUp){
-				ForkAnims.animation.Play("ForkliftDown");
+				ForkAnims.Play("ForkliftDown");
 			}else{
-				ForkAnims.animation.Play("ForkliftUp");
+				ForkAnims.Play("ForkliftUp");
 			}
 			forkliftUp = !forkliftUp;
 			StartCoroutine("ForkliftReady");

@@ -64,13 +64,13 @@ public class MobileCarController : CarController
         if (throttleButton != null) {
             // Needs texture set here or by the HUD search above; a button without DrivingButtons
             // gets a null db and never reads as pressed.
-            throttleButton.db = throttleButton.texture.gameObject.GetComponent<DrivingButtons>() as DrivingButtons;
+            throttleButton.db = throttleButton.texture.gameObject.GetComponent<DrivingButtons>();
         } else Debug.LogError("No throttle detected by Mobile Car Controller.");
         if (brakeButton != null) {
-            brakeButton.db = brakeButton.texture.gameObject.GetComponent<DrivingButtons>() as DrivingButtons;
+            brakeButton.db = brakeButton.texture.gameObject.GetComponent<DrivingButtons>();
         } else Debug.LogError("No brake detected by Mobile Car Controller.");
         if (handbrakeButton != null) {
-            handbrakeButton.db = handbrakeButton.texture.gameObject.GetComponent<DrivingButtons> () as DrivingButtons;
+            handbrakeButton.db = handbrakeButton.texture.gameObject.GetComponent<DrivingButtons> ();
         } else Debug.LogError("No handbrake detected by Mobile Car Controller.");
 
         // Check if steering wheel hasn't been assigned.
@@ -88,7 +88,7 @@ public class MobileCarController : CarController
         if (wheel != null) {
             // The wheel needs a Steering component, because GetInput reads it whenever wheel is
             // set.
-            steerScript = wheel.GetComponent<Steering>() as Steering;
+            steerScript = wheel.GetComponent<Steering>();
         }
     }
     /// <summary>

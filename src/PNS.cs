@@ -45,20 +45,15 @@ public class PNS : MonoBehaviour {
 		// integer.
 		int badgeNo = int.Parse (jsonDict ["badge"].ToString ());
 		string openurl = jsonDict["open_url"].ToString ();
-		string url;
 		// The URL from a notification is opened at most once, through the GameData.isURLOpened
 		// flag.
 		if( !string.IsNullOrEmpty( openurl ) && !GameData.isURLOpened ) {
 			GameData.isURLOpened = true;
-			url = openurl;
-			Application.OpenURL(url);
+			Application.OpenURL(openurl);
 		}
 
 		showBadge (badgeNo);
 
-		badgeNo = 0;
-		openurl = string.Empty;
-		url = string.Empty;
 		jsonDict.Clear ();
 		GoogleCloudMessaging.cancelAll();
 	}

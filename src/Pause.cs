@@ -18,7 +18,7 @@ public class Pause : MonoBehaviour {
 
 	public void Resume () {
 		// "Sound" holds 0 or 1 and is used directly as the volume.
-		AudioListener.volume = (float)PlayerPrefs.GetInt ("Sound", 1);
+		AudioListener.volume = PlayerPrefs.GetInt ("Sound", 1);
 
 		hud.Resume ();
 		StartCoroutine(PauseFade(0));

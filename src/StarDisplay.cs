@@ -26,7 +26,7 @@ public class StarDisplay : MonoBehaviour {
 		if (GameObject.Find ("Level End UI")) {
 				// On the level end screen wait 0.4s plus 1/1.4s per new star, e.g. 7 new stars
 				// wait 5.4s.
-				yield return new WaitForSeconds (0.4f + ((float)totalStars - (float)initialStars) / 1.4f);		
+				yield return new WaitForSeconds (0.4f + (totalStars - initialStars) / 1.4f);		
 		}
 
 		while (initialStars < totalStars){

@@ -10,7 +10,7 @@ private UnityEngine.UI.RawImage yoyoImage;
 		if (YoyoImageCache.bUrlLoad) {
 			yoyoImage.texture = YoyoImageCache.wwwUrl.texture;
 		} else {
-			yoyoObject.gameObject.SetActive(false);
+			yoyoObject.SetActive(false);
 		}
 	}
 
