@@ -316,7 +316,7 @@ public class HUD : MonoBehaviour {
 	/// </summary>
 	public void TakeDamage()
 	{
-		if (damageTaken <= 3 && !GameData.levelEnd)
+		if (damageTaken <= maxDamage && !GameData.levelEnd)
 		{
 			Handheld.Vibrate();
 		}
