@@ -49,9 +49,9 @@ public class Pause : MonoBehaviour {
 		}
 
 	public void Restart () {
-		StartCoroutine (Restart2 ());
+		StartCoroutine (RestartDelayed ());
 	}
-	public IEnumerator Restart2 () {
+	public IEnumerator RestartDelayed () {
 		if (GameData.mode == 0) {
 			FlurryHelper.logEvent ("Parking - Replay " + Application.loadedLevelName);
 		} else if (GameData.mode == 1) {

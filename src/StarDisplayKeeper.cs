@@ -7,7 +7,7 @@ using System.Collections;
 public class StarDisplayKeeper : MonoBehaviour {
 
 	public Animator starPull;
-	private int l;
+	private int levelsLoaded;
 	private bool ingame;
 	
 	void Start () {
@@ -22,12 +22,12 @@ public class StarDisplayKeeper : MonoBehaviour {
 	/// above 41.
 	/// </summary>
 	void OnLevelWasLoaded () {
-		if (l >= 1 || Application.loadedLevel <= 41 || ingame) {
+		if (levelsLoaded >= 1 || Application.loadedLevel <= 41 || ingame) {
 			//Destroy the star display
 			starPull.Play ("StarDisplayOut");
 			StartCoroutine (PushOut ());
 		}
-		l++;
+		levelsLoaded++;
 	}
 
 	public IEnumerator PushOut(){
